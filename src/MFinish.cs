@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MFinish : MPopup
+{
+    public TextMesh label;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MSound : MonoBehaviour
+{
+    public void play()
+    {
+        GetComponent<AudioSource>().Play();
+    }
+}
