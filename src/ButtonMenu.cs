@@ -24,7 +24,9 @@ public class ButtonMenu : MonoBehaviour
     // The parts are built in Awake, so that Game.InitGui finds them.
     void Awake()
     {
-        Part("podlojka", 0).AddComponent<Podlojka>();
+        GameObject background = Part("podlojka", 0);
+        background.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("art/" + podlojka);
+        background.AddComponent<Podlojka>();
         Button("next").AddComponent<NextButton>().next = true;
         Button("pred").AddComponent<NextButton>().next = false;
         for (int k = 0; k < count; k++)
@@ -43,7 +45,6 @@ public class ButtonMenu : MonoBehaviour
         part.AddComponent<MSprite>();
         part.transform.parent = transform;
         part.transform.position = transform.position;
-        if (order == 0) part.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("art/" + podlojka);
         return part;
     }
 
