@@ -208,7 +208,7 @@ public class Game : MScene
         {
             MApplication.instance.profile.setStars(MApplication.instance.currentLevel, stars);
             // Unlocks the next level.
-            MApplication.instance.profile.levels = MApplication.instance.currentLevel + 1;
+            MApplication.instance.profile.levels = Mathf.Max(MApplication.instance.profile.levels, MApplication.instance.currentLevel + 1);
         }
         else
         {

@@ -141,9 +141,9 @@ public class Monster : MonoBehaviour {
 		
 		Debug.Log(table.ToString()+" "+index[table].ToString()); 
 		// Table 0 never rests on the empty slot. Forward from 2 gives 3, which becomes 0, and back
-		// from 0 also ends on 0.
+		// from 0 gives 3, which becomes 2.
 		if((table==0)&&(index[table]==maxIndex[table])){
-			index[table]=0;
+			index[table]=next?0:maxIndex[table]-1;
 		}
 		int numb=table;
 		

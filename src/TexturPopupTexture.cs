@@ -169,30 +169,39 @@ public class TexturPopupTexture : MonoBehaviour
 	}
 	
 	void drawBrush(int x, int y){
-		int xx = (int)(bTex.width * 0.5f);
-		int yy = (int)(bTex.height * 0.5f);
+		int xx = (int)(brush.Length * 0.5f);
+		int yy = (int)(brush[0].Length * 0.5f);
 		int tx1 = Mathf.Min(Mathf.Max(x - xx, 0), tex.width);
 		int ty1 = Mathf.Min(Mathf.Max(y - yy, 0), tex.height);
 		// Width is clipped at both texture edges. Example: brush 9 wide (xx 4), x 2 gives tx1 0
 		// and w1 min(8, tex.width, 6) = 6.
 		int w1 = Mathf.Min(Mathf.Min(xx * 2, tex.width - tx1), x - tx1 + xx);
 		int h1 = Mathf.Min(Mathf.Min(yy * 2, tex.height - ty1), y - ty1 + yy);
-		Debug.Log ("WACHHHH " + bTex.width.ToString () + " " + bTex.height.ToString ());
+		Debug.Log ("WACHHHH " + brush.Length.ToString () + " " + brush[0].Length.ToString ());
 		if(w1>0 && h1>0){
-			c = bTex.GetPixels(0, 0, w1, h1);
+			// The brush's part left after clipping starts tx1 - (x - xx) columns and ty1 - (y - yy)
+			// rows in.
+			c = new Color[w1 * h1];
+			for(int j = 0;j < h1;j++){
+				for(int i = 0;i < w1;i++){
+					c[j * w1 + i] = brush[tx1 - x + xx + i][ty1 - y + yy + j];
+				}
+			}
 			curr = tex.GetPixels(tx1, ty1, w1, h1);
-			cmask = tex.GetPixels(tx1, ty1, w1, h1);
+			cmask = mTex != null ? mTex.GetPixels(tx1, ty1, w1, h1) : null;
 			for(int j = 0;j < h1;j++){
 				for(int i = 0;i < w1;i++){
 					// GetPixels returns rows bottom-up, so j*w1+i is row j, column i. The existing
 					// pixel's alpha weights it over the brush: ca 0.25, brush r 1, old r 0 gives
-					// 0.75.
-					if(cmask[j * w1 + i].a != 0){
+					// 0.75. Where a mask is set and clear there, the old pixel stays.
+					if(cmask == null || cmask[j * w1 + i].a != 0){
 						float ca = curr[j * w1 + i].a;
 						c[j * w1 + i].r = c[j * w1 + i].r * (1 - ca) + curr[j * w1 + i].r * ca;
 						c[j * w1 + i].g = c[j * w1 + i].g * (1 - ca) + curr[j * w1 + i].g * ca;
 						c[j * w1 + i].b = c[j * w1 + i].b * (1 - ca) + curr[j * w1 + i].b * ca;
 						c[j * w1 + i].a = c[j * w1 + i].a * (1 - ca) + ca;
+					} else {
+						c[j * w1 + i] = curr[j * w1 + i];
 					}
 				}
 			}

@@ -81,7 +81,8 @@ public class GameTests
         monster.Mutation(0, true);
         Assert.Equal("monster_1", Sprite("Monsters/MonstrrSprite"));
         monster.Mutation(0, false);
-        Assert.Equal("monster_1", Sprite("Monsters/MonstrrSprite"));
+        Assert.Equal("monster_3", Sprite("Monsters/MonstrrSprite"));
+        monster.Mutation(0, true);
         monster.Mutation(2, true);
         monster.Mutation(0, true);
         Assert.Equal("hair_1_monster_2", Sprite("Monsters/hair"));
@@ -130,18 +131,44 @@ public class GameTests
         Assert.All(layers[1].GetPixels(0, 0, 64, 64), c => Assert.Equal(translucent, c));
     }
 
-    [Fact]
-    public void BrushBlendsUnderTheOldAlphaAndIsClippedAtTheEdge()
+    static Texture2D Filled(int width, int height, Func<int, int, Color> color)
+    {
+        var texture = new Texture2D(width, height);
+        texture.SetPixels(0, 0, width, height, Enumerable.Range(0, width * height).Select(k => color(k % width, k / width)).ToArray());
+        return texture;
+    }
+
+    static SpriteRenderer Shown(Texture2D texture)
+    {
+        if (texture == null) return null;
+        SpriteRenderer renderer = new GameObject("sprite").AddComponent<SpriteRenderer>();
+        renderer.sprite = new Sprite { texture = texture };
+        return renderer;
+    }
+
+    /// <summary>Starts a layer painting on texture and stamps its brush once at x, y.</summary>
+    static Texture2D Stamp(Texture2D texture, Texture2D brush, Texture2D mask, int x, int y)
     {
         TexturPopupTexture layer = new GameObject("layer").AddComponent<TexturPopupTexture>();
-        Texture2D texture = new Texture2D(16, 16), brush = new Texture2D(9, 9);
-        texture.SetPixels(0, 0, 16, 16, Enumerable.Repeat(new Color(0, 0, 0, 0.25f), 256).ToArray());
-        brush.SetPixels(0, 0, 9, 9, Enumerable.Repeat(new Color(1, 1, 1, 1), 81).ToArray());
-        typeof(TexturPopupTexture).GetField("tex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(layer, texture);
-        typeof(TexturPopupTexture).GetField("bTex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(layer, brush);
-        typeof(TexturPopupTexture).GetMethod("drawBrush", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(layer, new object[] { 2, 8 });
-        // Brush 9 wide at x 2: columns 0 to 5 and rows 4 to 11, each r 1 * (1 - 0.25) + 0 * 0.25.
-        Assert.Equal(new[] { 0.75f, 0f, 0f, 0.75f, 0f }, new[] { (5, 4), (6, 4), (0, 3), (0, 11), (0, 12) }.Select(p => texture.GetPixel(p.Item1, p.Item2).r));
+        layer.sr = Shown(texture);
+        layer.brushTexture = Shown(brush);
+        layer.maskTexture = Shown(mask);
+        typeof(TexturPopupTexture).GetMethod("Start", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(layer, null);
+        typeof(TexturPopupTexture).GetMethod("drawBrush", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(layer, new object[] { x, y });
+        return texture;
+    }
+
+    [Fact]
+    public void BrushBlendsUnderTheOldAlphaIsClippedAtTheEdgeAndKeepsToTheMask()
+    {
+        Color old = new Color(0, 0, 0, 0.25f);
+        // Column i of the brush has r i / 10. At x 2 it is 9 wide, clipped to columns 0 to 5 and
+        // rows 4 to 11, which get brush columns 2 to 7, each r * (1 - 0.25) + 0 * 0.25.
+        Texture2D texture = Stamp(Filled(16, 16, (i, j) => old), Filled(9, 9, (i, j) => new Color(i / 10f, 1, 1, 1)), null, 2, 8);
+        Assert.Equal(new[] { 0.15, 0.525, 0, 0, 0.15, 0 }, new[] { (0, 4), (5, 4), (6, 4), (0, 3), (0, 11), (0, 12) }.Select(p => Math.Round(texture.GetPixel(p.Item1, p.Item2).r, 3)));
+        // With no brush texture the cross stamps, and only where the mask (columns 8 on) shows.
+        texture = Stamp(Filled(16, 16, (i, j) => old), null, Filled(16, 16, (i, j) => new Color(0, 0, 0, i < 8 ? 0 : 1)), 8, 8);
+        Assert.Equal(new[] { 0, 0, 0.75, 0.75 }, new[] { (7, 7), (7, 8), (8, 7), (8, 8) }.Select(p => Math.Round(texture.GetPixel(p.Item1, p.Item2).r, 3)));
     }
 
     [Fact]

@@ -32,7 +32,7 @@ namespace CustomCode
             {
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    AndroidJavaObject javaClass = new AndroidJavaObject("com.am.events.Event");
+                    using AndroidJavaObject javaClass = new AndroidJavaObject("com.am.events.Event");
                     javaClass.CallStatic("newSceneEvent");
                 }
 
@@ -50,7 +50,7 @@ namespace CustomCode
             {
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    AndroidJavaObject javaClass = new AndroidJavaObject("com.am.events.Event");
+                    using AndroidJavaObject javaClass = new AndroidJavaObject("com.am.events.Event");
                     javaClass.CallStatic("pauseSceneEvent");
                 }
 
@@ -71,7 +71,7 @@ namespace CustomCode
             {
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    AndroidJavaObject javaClass = new AndroidJavaObject("com.am.events.Event");
+                    using AndroidJavaObject javaClass = new AndroidJavaObject("com.am.events.Event");
                     javaClass.CallStatic("resumeSceneEvent");
                 }
 
@@ -89,7 +89,7 @@ namespace CustomCode
             {
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    AndroidJavaObject javaClass = new AndroidJavaObject("com.am.events.Event");
+                    using AndroidJavaObject javaClass = new AndroidJavaObject("com.am.events.Event");
                     javaClass.CallStatic("applicationInactiveEvent");
                 }
 
@@ -110,7 +110,7 @@ namespace CustomCode
             {
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    AndroidJavaObject javaClass = new AndroidJavaObject("com.am.events.Event");
+                    using AndroidJavaObject javaClass = new AndroidJavaObject("com.am.events.Event");
                     javaClass.CallStatic("showInterstitial");
                 }
             } catch (Exception ex)

@@ -53,7 +53,7 @@ namespace UnityEngine
         public static void Label(Rect position, string text) { }
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         readonly string className;
 
@@ -63,6 +63,8 @@ namespace UnityEngine
         {
             Console.WriteLine("AndroidJavaObject: " + className + "." + methodName);
         }
+
+        public void Dispose() { }
     }
 
     public class WaitForEndOfFrame { }
