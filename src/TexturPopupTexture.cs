@@ -179,18 +179,14 @@ public class TexturPopupTexture : MonoBehaviour
 		int h1 = Mathf.Min(Mathf.Min(yy * 2, tex.height - ty1), y - ty1 + yy);
 		Debug.Log ("WACHHHH " + brush.Length.ToString () + " " + brush[0].Length.ToString ());
 		if(w1>0 && h1>0){
-			// The brush's part left after clipping starts tx1 - (x - xx) columns and ty1 - (y - yy)
-			// rows in.
 			c = new Color[w1 * h1];
-			for(int j = 0;j < h1;j++){
-				for(int i = 0;i < w1;i++){
-					c[j * w1 + i] = brush[tx1 - x + xx + i][ty1 - y + yy + j];
-				}
-			}
 			curr = tex.GetPixels(tx1, ty1, w1, h1);
 			cmask = mTex != null ? mTex.GetPixels(tx1, ty1, w1, h1) : null;
 			for(int j = 0;j < h1;j++){
 				for(int i = 0;i < w1;i++){
+					// The brush's part left after clipping starts tx1 - (x - xx) columns and
+					// ty1 - (y - yy) rows in.
+					c[j * w1 + i] = brush[tx1 - x + xx + i][ty1 - y + yy + j];
 					// GetPixels returns rows bottom-up, so j*w1+i is row j, column i. The existing
 					// pixel's alpha weights it over the brush: ca 0.25, brush r 1, old r 0 gives
 					// 0.75. Where a mask is set and clear there, the old pixel stays.
