@@ -1,4 +1,3 @@
-using System.Xml.Serialization;
 using UnityEngine;
 
 public class TexturPopupTexture : MonoBehaviour
@@ -19,7 +18,6 @@ public class TexturPopupTexture : MonoBehaviour
 	Color[][] mask;
 	public bool continuous;
 	
-	Color[] cc;
 	Color[] c;
 	Color[] curr;
 	Color[] cmask;
@@ -77,8 +75,8 @@ public class TexturPopupTexture : MonoBehaviour
 	/// wide, 2 units wide, local x 0.5 gives 0.5*128+128 = 192.
 	/// </summary>
 	Vector3 MouseToGameObject(Vector3 mouse, SpriteRenderer sr, Texture2D tx){
-		w = sr.renderer.bounds.max.x - sr.renderer.bounds.min.x;
-		h = sr.renderer.bounds.max.y - sr.renderer.bounds.min.y;
+		w = sr.bounds.max.x - sr.bounds.min.x;
+		h = sr.bounds.max.y - sr.bounds.min.y;
 		scaleX = 1.0f;
 		scaleY = 1.0f;
 		Vector3 temp = Camera.main.ScreenToWorldPoint (mouse);
