@@ -66,17 +66,17 @@ public class NextButton : MonoBehaviour {
 		Debug.Log (width.ToString () + " " + ysdvig.ToString ());
 		if (transform.parent.GetComponent<ButtonMenu> ().vertical) {
 			if (next) {
-				transform.position = new Vector3 (ysdvig, width * Smechenie * 0.5f, 0f) + transform.parent.GetComponent<Transform> ().position;
+				transform.position = new Vector3 (ysdvig, width * Smechenie * 0.5f, 0f) + transform.parent.position;
 			
 			} else {
-				transform.position = new Vector3 (ysdvig, -width * Smechenie * 0.5f, 0f) + transform.parent.GetComponent<Transform> ().position;
+				transform.position = new Vector3 (ysdvig, -width * Smechenie * 0.5f, 0f) + transform.parent.position;
 			}
 		}else {
 			if (next) {
-				transform.position = new Vector3 (width * Smechenie * 0.5f, ysdvig, 0f) + transform.parent.GetComponent<Transform> ().position;
+				transform.position = new Vector3 (width * Smechenie * 0.5f, ysdvig, 0f) + transform.parent.position;
 			
 			} else {
-				transform.position = new Vector3 (-width * Smechenie * 0.5f, ysdvig, 0f) + transform.parent.GetComponent<Transform> ().position;
+				transform.position = new Vector3 (-width * Smechenie * 0.5f, ysdvig, 0f) + transform.parent.position;
 			}
 		}
 	}
