@@ -185,9 +185,7 @@ public class Game : MScene
         // Keeps a second popup from opening over one already shown.
         if (MPopup.shown) return;
 
-        GameObject obj = Instantiate(pause) as GameObject;
-
-        MPause dialog = obj.GetComponent<MPause>();
+        Instantiate(pause);
     }
 
     void showFinish(string text)
