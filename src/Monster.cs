@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,9 +10,9 @@ public class Monster : MonoBehaviour {
 	/// Parallel lists with one entry per table: 0 monster, 1 roga, 2 hair, 3 bant, 4–6
 	/// hat_1..hat_3, 7 kepka.
 	/// </summary>
-	private System.Collections.Generic.List<System.Collections.Generic.List<string>> names;
-	private System.Collections.Generic.List<int> index;
-	private System.Collections.Generic.List<int> maxIndex;
+	private List<List<string>> names;
+	private List<int> index;
+	private List<int> maxIndex;
 	/// <summary>
     /// инициализация
     /// </summary>
@@ -65,10 +66,10 @@ public class Monster : MonoBehaviour {
 		// hat2 shares sortingOrder 4 with hat.
 		gameObject.GetComponent<SpriteRenderer> ().sortingOrder = 4;
 
-		names=new System.Collections.Generic.List<System.Collections.Generic.List<string>>();
-		index = new System.Collections.Generic.List<int>();
-		maxIndex = new System.Collections.Generic.List<int>();
-		names.Add(new System.Collections.Generic.List<string>());
+		names=new List<List<string>>();
+		index = new List<int>();
+		maxIndex = new List<int>();
+		names.Add(new List<string>());
 		names[0].Add("art/monster_1");
 		names[0].Add("art/monster_2");
 		names[0].Add("art/monster_3");
@@ -76,43 +77,43 @@ public class Monster : MonoBehaviour {
 		// so every table except 0 starts empty.
 		index.Add(0);
 		maxIndex.Add(3);
-		names.Add(new System.Collections.Generic.List<string>());
+		names.Add(new List<string>());
 		names[1].Add("art/roga_1");
 		names[1].Add("art/roga_2");
 		names[1].Add("art/roga_3");
 		index.Add(3);
 		maxIndex.Add(3);
-		names.Add(new System.Collections.Generic.List<string>());
+		names.Add(new List<string>());
 		names[2].Add("art/hair_1");
 		names[2].Add("art/hair_2");
 		names[2].Add("art/hair_3");
 		index.Add(3);
 		maxIndex.Add(3);
-		names.Add(new System.Collections.Generic.List<string>());
+		names.Add(new List<string>());
 		names[3].Add("art/bant_1");
 		names[3].Add("art/bant_2");
 		names[3].Add("art/bant_3");
 		index.Add(3);
 		maxIndex.Add(3);
-		names.Add(new System.Collections.Generic.List<string>());
+		names.Add(new List<string>());
 		names[4].Add("art/hat_1_1");
 		names[4].Add("art/hat_1_2");
 		names[4].Add("art/hat_1_3");
 		index.Add(3);
 		maxIndex.Add(3);
-		names.Add(new System.Collections.Generic.List<string>());
+		names.Add(new List<string>());
 		names[5].Add("art/hat_2_1");
 		names[5].Add("art/hat_2_2");
 		names[5].Add("art/hat_2_3");
 		index.Add(3);
 		maxIndex.Add(3);
-		names.Add(new System.Collections.Generic.List<string>());
+		names.Add(new List<string>());
 		names[6].Add("art/hat_3_1");
 		names[6].Add("art/hat_3_2");
 		names[6].Add("art/hat_3_3");
 		index.Add(3);
 		maxIndex.Add(3);
-		names.Add(new System.Collections.Generic.List<string>());
+		names.Add(new List<string>());
 		names[7].Add("art/kepka_1");
 		names[7].Add("art/kepka_2");
 		names[7].Add("art/kepka_3");
