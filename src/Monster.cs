@@ -120,8 +120,7 @@ public class Monster : MonoBehaviour {
 		index.Add(3);
 		maxIndex.Add(3);
 		
-		Vector3 a=transform.position;
-		Debug.Log(a.y.ToString());
+		Debug.Log(transform.position.y.ToString());
 	}
 	/// <summary>
 	/// Steps a table through maxIndex+1 states and wraps both ways. With maxIndex 3, next from 3
